@@ -1,0 +1,9 @@
+public enum AttRangeType
+{
+	Around,
+	Row,
+	Col,
+	FlyObject,
+	Heal,
+	Heal2
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 战斗奖励
+/// </summary>
+public class BattleReward
+{
+}

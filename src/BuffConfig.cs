@@ -1,0 +1,7 @@
+public class BuffConfig
+{
+	public BuffConfig Clone ()
+	{
+		return (BuffConfig)MemberwiseClone ();
+	}
+}

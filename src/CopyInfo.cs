@@ -1,0 +1,6 @@
+/// <summary>
+/// 副本信息
+/// </summary>
+public class CopyInfo
+{
+}

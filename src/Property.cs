@@ -1,0 +1,7 @@
+public enum Property
+{
+	blue,
+	red,
+	yellow,
+	green
+}
