@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Collections;
 
 /// <summary>
 /// The start: builds the battle scene and plays a player's turns on it, printing what the screen

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// A skill in play, started by SkillManager.PlaySkill: it hits its range about half a second after

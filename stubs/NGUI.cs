@@ -1,5 +1,4 @@
 // Stand-in for the NGUI classes the game's scripts call: EventDelegate and TweenPosition.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

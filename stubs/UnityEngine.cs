@@ -332,7 +332,8 @@ namespace UnityEngine
 						b.started = true;
 						Call (b, "Start");
 					}
-					Call (b, "Update");
+					if (go.activeSelf)
+						Call (b, "Update");
 				}
 		}
 
