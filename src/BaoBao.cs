@@ -349,6 +349,8 @@ public class BaoBao : Role
 						// 63 is the full 7 by 9 board; a board-wide range does not destroy rocks.
 						if (pointsInAttackRange.Count == 63)
 							comboSkill.IsDestoryRock = false;
+						else
+							comboSkill.IsDestoryRock = true;
 						foreach (Point tmpPoint in pointsInAttackRange) {
 							gos.AddRange (Game.GetGameObjectsByPosition (tmpPoint.x, tmpPoint.y));
 						}

@@ -66,6 +66,19 @@ public class BaoBaoTests : SceneTests
 	}
 
 	[Fact]
+	public void OnlyTheBoardWideComboSparesTheRock ()
+	{
+		scene.Walk (PathToHero (), 4, false, false);
+		Companion (0).attribute.combo_skill_range [1] = 14;
+		scene.Combo ();
+		Assert.Single (Rock.rocks);
+		Companion (0).attribute.combo_skill_range [1] = 3;
+		scene.Walk (PathToHero (), 4, false, false);
+		scene.Combo ();
+		Assert.Empty (Rock.rocks);
+	}
+
+	[Fact]
 	public void ComboWithNoTargetOrNoConditionEndsTheTurnWithoutASkill ()
 	{
 		scene.Walk (PathToHero (), 4, false, false);
