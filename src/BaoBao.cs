@@ -224,7 +224,6 @@ public class BaoBao : Role
 	/// </summary>
 	private void TryAttack ()
 	{
-		ArrayList pointsInAttackRange = new ArrayList ();
 		PlayNormalAttack ();
 	}
 
