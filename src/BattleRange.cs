@@ -51,8 +51,8 @@ public class BattleRange : MonoBehaviour
 	/// <param name="zeroPoint">Zero point.</param>
 	public void ShowSkillRange (SkillConfig skill, Point zeroPoint)
 	{
-		ArrayList moveRange = AttRange.GetRangeByAttType (skill.attack_type, skill.range, 1, zeroPoint, MoveDirection.UP);
-		foreach (Point point in moveRange) {
+		ArrayList attackRange = AttRange.GetRangeByAttType (skill.attack_type, skill.range, 1, zeroPoint, MoveDirection.UP);
+		foreach (Point point in attackRange) {
 			SpriteRenderer r = rangeSignObjects [point.x, point.y];
 			r.sprite = attRangeSprite;
 			r.gameObject.SetActive (true);
@@ -275,8 +275,8 @@ public class BattleRange : MonoBehaviour
 					for (int i = bbattribute.combo_skill_condition.Length - 1; i >= 0; i--) {
 						if (step - 1 >= bbattribute.combo_skill_condition [i]) {
 							int range = bbattribute.combo_skill_range [i];
-							SkillConfig _defaultSkillConfig = Config.GetInstance ().GetSkillConfig (bbattribute.combo_skill);
-							ArrayList pointsInAttackRange = AttRange.GetRangeByAttType (_defaultSkillConfig.attack_type, range, 1, new Point (block.x, block.y), baobao.GetDirection());
+							SkillConfig bbSkillConfig = Config.GetInstance ().GetSkillConfig (bbattribute.combo_skill);
+							ArrayList pointsInAttackRange = AttRange.GetRangeByAttType (bbSkillConfig.attack_type, range, 1, new Point (block.x, block.y), baobao.GetDirection());
 							ranges.Add (new object[]{ pointsInAttackRange, bbattribute.property });
 							break;
 						}
